@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 public static class Program
 {
-    static readonly Dictionary<string, string> Keys = new Dictionary<string, string> { ["jump"] = "Jump", ["fire"] = "Fire1", ["q"] = "Q", ["r"] = "R" };
+    static readonly Dictionary<string, string> Keys = new() { ["jump"] = "Jump", ["fire"] = "Fire1", ["q"] = "Q", ["r"] = "R" };
 
     public static void Main()
     {
@@ -28,13 +28,13 @@ public static class Program
         Engine.Load(scene);
     }
 
-    // Held words and a frame count, e.g. "right 30"; a key counts on the line's first frame. "click Name" clicks a button.
+    // Held words and a frame count, e.g. "right 30"; keys count on the first frame. "click Name" clicks a button.
     public static void Play(string line)
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 2 && words[0] == "click")
         {
-            Engine.Frame(() => Engine.All<Button>().Where(b => b.gameObject.name == words[1]).ToList().ForEach(b => b.onClick.Invoke()));
+            Engine.Frame(() => Engine.All<Button>().FindAll(b => b.gameObject.name == words[1]).ForEach(b => b.onClick.Invoke()));
             return;
         }
         int frames = words.Where(w => char.IsDigit(w[0])).Select(int.Parse).DefaultIfEmpty(1).First();
@@ -74,14 +74,15 @@ public static class Program
         return o;
     }
 
-    // A bullet prefab: a trigger with a weightless Rigidbody2D, kept out of the scene.
-    static GameObject Prefab(string name)
+    // A bullet prefab, kept out of the scene: a trigger with a Rigidbody2D that gravity does not pull.
+    static Rigidbody2D Prefab(string name)
     {
         var o = Make(name, 0, 0, 0.2f, 0.2f);
         Engine.objects.Remove(o);
         o.GetComponent<BoxCollider2D>().isTrigger = true;
-        o.AddComponent<Rigidbody2D>().gravityScale = 0;
-        return o;
+        var rb = o.AddComponent<Rigidbody2D>();
+        rb.gravityScale = 0;
+        return rb;
     }
 
     static void Build(string scene)
@@ -89,6 +90,8 @@ public static class Program
         if (scene != "Gameplay")
         {
             var restart = Make("Restart", 0, 0).AddComponent<Button>();
+            var exit = Make("Exit", 0, -1).AddComponent<Button>();
+            exit.gameObject.AddComponent<Exit>().mybutton = exit;
             if (scene == "GameOver")
             {
                 restart.gameObject.AddComponent<restartGame>().mybutton = restart;
@@ -97,8 +100,6 @@ public static class Program
             {
                 restart.gameObject.AddComponent<fuckyou>().mybutton = restart;
             }
-            var exit = Make("Exit", 0, -1).AddComponent<Button>();
-            exit.gameObject.AddComponent<Exit>().mybutton = exit;
             return;
         }
         Make("Ground", 0, -0.5f, 100, 1).tag = "ground";
@@ -110,21 +111,21 @@ public static class Program
         var weapon = body.AddComponent<Weapon>();
         weapon.player = player;
         weapon.firePoint = Make("FirePoint", 0.6f, 0, 0, 0, body.transform).transform;
-        weapon.bulletPrefab = Prefab("Bullet");
-        weapon.bulletPrefab.AddComponent<bullet>().rb = weapon.bulletPrefab.GetComponent<Rigidbody2D>();
-        var bar = Make("HealthBar", 0, 0);
-        player.healthBar = bar.AddComponent<HealthBar>();
-        player.healthBar.slider = bar.AddComponent<Slider>();
-        var counter = Make("AmmoCounter", 0, 0);
-        player.ammoCounter = counter.AddComponent<Ammo>();
-        player.ammoCounter.ammo = counter.AddComponent<Text>();
+        var shot = Prefab("Bullet");
+        shot.gameObject.AddComponent<bullet>().rb = shot;
+        weapon.bulletPrefab = shot.gameObject;
+        player.healthBar = Make("HealthBar", 0, 0).AddComponent<HealthBar>();
+        player.healthBar.slider = player.healthBar.gameObject.AddComponent<Slider>();
+        player.ammoCounter = Make("AmmoCounter", 0, 0).AddComponent<Ammo>();
+        player.ammoCounter.ammo = player.ammoCounter.gameObject.AddComponent<Text>();
         var enemy = Make("Enemy", 6, 0.5f, 1, 1);
         var fire = enemy.AddComponent<EnemyFire>();
         fire.enemy = enemy.AddComponent<Enemy>();
         enemy.AddComponent<EnemyActing>();
         fire.Firepoint = Make("FirePoint", 0.6f, 0, 0, 0, enemy.transform).transform;
-        fire.bulletPrefab = Prefab("EnemyBullet");
-        fire.bulletPrefab.AddComponent<EnemyBullet>().rb = fire.bulletPrefab.GetComponent<Rigidbody2D>();
+        var enemyShot = Prefab("EnemyBullet");
+        enemyShot.gameObject.AddComponent<EnemyBullet>().rb = enemyShot;
+        fire.bulletPrefab = enemyShot.gameObject;
         Make("Wall", -4, 1.5f, 1, 3).AddComponent<Wall>();
         Make("WinBox", 15, 0.5f, 1, 1).tag = "Win";
     }

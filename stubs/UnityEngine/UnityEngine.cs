@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using UnityEngine;
 
 namespace UnityEngine
 {
@@ -53,10 +54,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Time
-    {
-        public static readonly float deltaTime = 0.02f;
-    }
+    public static class Time { public const float deltaTime = 0.02f; }
 
     public static class Input
     {
@@ -77,20 +75,18 @@ namespace UnityEngine
 
     public class Object
     {
-        internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
         public static void Destroy(GameObject obj) => Engine.dead.Add(obj);
 
-        // Fields that point at the original's components point at the copies.
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var copy = new GameObject(original.name) { tag = original.tag };
             var copies = original.components.ToDictionary(c => c, c => c is Transform ? copy.transform : c.CopyTo(copy));
-            foreach (var c in copies.Values)
+            // A field that points at one of the original's components points at its copy.
+            foreach (var (c, f) in copies.Values.SelectMany(c => c.GetType().GetFields(Engine.Members), (c, f) => (c, f)))
             {
-                foreach (var field in c.GetType().GetFields(Members).Where(f => f.GetValue(c) is Component old && copies.ContainsKey(old)))
+                if (f.GetValue(c) is Component old && copies.ContainsKey(old))
                 {
-                    field.SetValue(c, copies[(Component)field.GetValue(c)]);
+                    f.SetValue(c, copies[old]);
                 }
             }
             copy.transform.position = position;
@@ -132,10 +128,7 @@ namespace UnityEngine
         }
     }
 
-    public class MonoBehaviour : Component
-    {
-        internal bool started;
-    }
+    public class MonoBehaviour : Component { internal bool started; }
 
     public class Transform : Component
     {
@@ -163,130 +156,17 @@ namespace UnityEngine
         public void AddForce(Vector2 force, ForceMode2D mode) => velocity = new(velocity.x + force.x / mass, velocity.y + force.y / mass);
     }
 
-    public class Collider2D : Component
-    {
-        public bool isTrigger;
-    }
+    public class Collider2D : Component { public bool isTrigger; }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = new(1, 1);
-    }
+    public class BoxCollider2D : Collider2D { public Vector2 size = new(1, 1); }
 
-    public class Collision2D
-    {
-        public Collider2D collider;
-    }
+    public class Collision2D { public Collider2D collider; }
 
-    /// <summary>Not Unity's: the loop that the start (example/) drives, one call a frame.</summary>
-    public static class Engine
-    {
-        public static List<GameObject> objects = new();
-        public static Action<string> build;
-        public static string scene, pending;
-        internal static HashSet<GameObject> dead = new();
-        static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new();
-
-        public static List<T> All<T>() => objects.SelectMany(o => o.components).OfType<T>().ToList();
-
-        public static void Load(string name)
-        {
-            pending = null;
-            scene = name;
-            objects.Clear();
-            contacts.Clear();
-            build(name);
-        }
-
-        // click stands for the UI's event handling, between Start and Update.
-        public static void Frame(Action click = null)
-        {
-            var fresh = All<MonoBehaviour>().Where(b => !b.started).ToList();
-            fresh.ForEach(b => { b.started = true; Call(b, "Awake"); });
-            fresh.ForEach(b => Call(b, "Start"));
-            click?.Invoke();
-            All<MonoBehaviour>().ForEach(b => Call(b, "Update"));
-            Step();
-            objects.RemoveAll(Gone);
-            dead.Clear();
-            Input.pressed.Clear();
-            if (pending != null)
-            {
-                Load(pending);
-            }
-        }
-
-        static bool Gone(GameObject o) => o != null && (dead.Contains(o) || Gone(o.transform.parent?.gameObject));
-
-        static void Call(MonoBehaviour b, string method, object arg = null) =>
-            b.GetType().GetMethod(method, Object.Members)?.Invoke(b, arg == null ? null : new[] { arg });
-
-        static void Step()
-        {
-            var boxes = All<BoxCollider2D>();
-            foreach (var rb in All<Rigidbody2D>())
-            {
-                var t = rb.transform;
-                var box = rb.GetComponent<BoxCollider2D>();
-                float half = box.size.y / 2, bottom = t.position.y - half;
-                rb.velocity.y -= 9.81f * rb.gravityScale * Time.deltaTime;
-                t.position += new Vector3(rb.velocity.x, rb.velocity.y, 0) * Time.deltaTime;
-                // A falling body rests on top of a solid collider that has no Rigidbody2D and is not its child's.
-                foreach (var g in boxes.Where(g => !g.isTrigger && g.GetComponent<Rigidbody2D>() == null && g.transform.parent != t))
-                {
-                    float top = g.transform.position.y + g.size.y / 2;
-                    if (rb.velocity.y <= 0 && bottom >= top - 0.01f && t.position.y - half < top
-                        && Math.Abs(t.position.x - g.transform.position.x) < (box.size.x + g.size.x) / 2)
-                    {
-                        t.position = new(t.position.x, top + half, 0);
-                        rb.velocity.y = 0;
-                    }
-                }
-            }
-            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>(
-                from a in boxes
-                from b in boxes
-                where boxes.IndexOf(a) < boxes.IndexOf(b) && a.gameObject != b.gameObject
-                    && a.transform.parent != b.transform && b.transform.parent != a.transform && Touch(a, b)
-                select (a, b));
-            foreach (var (a, b) in now.Except(contacts))
-            {
-                Send(a, b, "Enter");
-            }
-            foreach (var (a, b) in contacts.Except(now))
-            {
-                Send(a, b, "Exit");
-            }
-            contacts = now;
-        }
-
-        static bool Touch(BoxCollider2D a, BoxCollider2D b)
-        {
-            Vector3 p = a.transform.position, q = b.transform.position;
-            return Math.Abs(p.x - q.x) <= (a.size.x + b.size.x) / 2 + 0.01f && Math.Abs(p.y - q.y) <= (a.size.y + b.size.y) / 2 + 0.01f;
-        }
-
-        // Both sides hear of it: OnTrigger... when either is a trigger, else OnCollision....
-        static void Send(Collider2D a, Collider2D b, string when)
-        {
-            bool trigger = a.isTrigger || b.isTrigger;
-            foreach (var (to, other) in new[] { (a, b), (b, a) })
-            {
-                foreach (var m in to.gameObject.components.OfType<MonoBehaviour>().ToList())
-                {
-                    Call(m, (trigger ? "OnTrigger" : "OnCollision") + when + "2D", trigger ? other : new Collision2D { collider = other });
-                }
-            }
-        }
-    }
 }
 
 namespace UnityEngine.UI
 {
-    public class Text : Component
-    {
-        public string text;
-    }
+    public class Text : Component { public string text; }
 
     public class Slider : Component
     {
@@ -316,5 +196,107 @@ namespace UnityEngine.SceneManagement
     {
         // The scene changes at the end of the frame.
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.pending = sceneName;
+    }
+}
+
+// Not Unity's: the loop that the start (example/) drives, a call a frame.
+public static class Engine
+{
+    internal const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    public static List<GameObject> objects = new();
+    public static Action<string> build;
+    public static string scene, pending;
+    internal static HashSet<GameObject> dead = new();
+    static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new();
+
+    public static List<T> All<T>() => objects.SelectMany(o => o.components).OfType<T>().ToList();
+
+    public static void Load(string name)
+    {
+        (pending, scene) = (null, name);
+        objects.Clear();
+        contacts.Clear();
+        build(name);
+    }
+
+    // click stands for the UI's event handling, between Start and Update.
+    public static void Frame(Action click = null)
+    {
+        var fresh = All<MonoBehaviour>().Where(b => !b.started).ToList();
+        fresh.ForEach(b => { b.started = true; Call(b, "Awake"); });
+        fresh.ForEach(b => Call(b, "Start"));
+        click?.Invoke();
+        All<MonoBehaviour>().ForEach(b => Call(b, "Update"));
+        Step();
+        objects.RemoveAll(Gone);
+        dead.Clear();
+        Input.pressed.Clear();
+        if (pending != null)
+        {
+            Load(pending);
+        }
+    }
+
+    static bool Gone(GameObject o) => o != null && (dead.Contains(o) || Gone(o.transform.parent?.gameObject));
+
+    static void Call(MonoBehaviour b, string method, object arg = null) =>
+        b.GetType().GetMethod(method, Members)?.Invoke(b, arg == null ? null : new[] { arg });
+
+    static void Step()
+    {
+        var boxes = All<BoxCollider2D>();
+        foreach (var rb in All<Rigidbody2D>())
+        {
+            var t = rb.transform;
+            var box = rb.GetComponent<BoxCollider2D>();
+            float half = box.size.y / 2, bottom = t.position.y - half;
+            rb.velocity.y -= 9.81f * rb.gravityScale * Time.deltaTime;
+            t.position += new Vector3(rb.velocity.x, rb.velocity.y, 0) * Time.deltaTime;
+            // A falling body rests on top of a solid collider that has no Rigidbody2D and is not its child's.
+            foreach (var g in boxes.Where(g => !g.isTrigger && g.GetComponent<Rigidbody2D>() == null && g.transform.parent != t))
+            {
+                float top = g.transform.position.y + g.size.y / 2;
+                if (rb.velocity.y <= 0 && bottom >= top - 0.01f && t.position.y - half < top
+                    && Math.Abs(t.position.x - g.transform.position.x) < (box.size.x + g.size.x) / 2)
+                {
+                    t.position = new(t.position.x, top + half, 0);
+                    rb.velocity.y = 0;
+                }
+            }
+        }
+        var now = new HashSet<(BoxCollider2D, BoxCollider2D)>(
+            from a in boxes
+            from b in boxes
+            where boxes.IndexOf(a) < boxes.IndexOf(b) && a.gameObject != b.gameObject
+                && a.transform.parent != b.transform && b.transform.parent != a.transform && Touch(a, b)
+            select (a, b));
+        foreach (var (a, b) in now.Except(contacts))
+        {
+            Send(a, b, "Enter");
+        }
+        foreach (var (a, b) in contacts.Except(now))
+        {
+            Send(a, b, "Exit");
+        }
+        contacts = now;
+    }
+
+    static bool Touch(BoxCollider2D a, BoxCollider2D b)
+    {
+        Vector3 p = a.transform.position, q = b.transform.position;
+        return Math.Abs(p.x - q.x) <= (a.size.x + b.size.x) / 2 + 0.01f && Math.Abs(p.y - q.y) <= (a.size.y + b.size.y) / 2 + 0.01f;
+    }
+
+    // Both sides hear of a contact, as a trigger's if either collider is one.
+    static void Send(Collider2D a, Collider2D b, string when)
+    {
+        bool trigger = a.isTrigger || b.isTrigger;
+        foreach (var (to, other) in new[] { (a, b), (b, a) })
+        {
+            foreach (var m in to.gameObject.components.OfType<MonoBehaviour>().ToList())
+            {
+                Call(m, (trigger ? "OnTrigger" : "OnCollision") + when + "2D", trigger ? other : new Collision2D { collider = other });
+            }
+        }
     }
 }
