@@ -116,15 +116,18 @@ public class GameTests
     }
 
     [Fact]
-    public void EnemyFiresAfterOneSecondAndAHitTakesOneHealth()
+    public void EnemyFiresEachSecondAndAHitTakesOneHealth()
     {
         Start();
         Program.Play("48");
         Assert.Empty(Engine.All<EnemyBullet>());
         Program.Play("2");
         Assert.Single(Engine.All<EnemyBullet>());
-        Until(() => Engine.All<EnemyBullet>().Count == 0);
+        Program.Play("49");
+        Assert.Empty(Engine.All<EnemyBullet>());
         Assert.Equal(4, Player.currentHealth);
+        Program.Play("2");
+        Assert.Single(Engine.All<EnemyBullet>());
     }
 
     [Fact]
