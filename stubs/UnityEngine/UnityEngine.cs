@@ -161,7 +161,6 @@ namespace UnityEngine
     public class BoxCollider2D : Collider2D { public Vector2 size = new(1, 1); }
 
     public class Collision2D { public Collider2D collider; }
-
 }
 
 namespace UnityEngine.UI
