@@ -38,10 +38,10 @@ public static class Program
             return;
         }
         int frames = words.Where(w => char.IsDigit(w[0])).Select(int.Parse).DefaultIfEmpty(1).First();
+        Input.horizontal = words.Contains("right") ? 1 : words.Contains("left") ? -1 : 0;
+        Input.pressed.UnionWith(words.Where(Keys.ContainsKey).Select(w => Keys[w]));
         for (int i = 0; i < frames; i++)
         {
-            Input.horizontal = words.Contains("right") ? 1 : words.Contains("left") ? -1 : 0;
-            Input.pressed.UnionWith(words.Where(w => i == 0 && Keys.ContainsKey(w)).Select(w => Keys[w]));
             Engine.Frame();
         }
     }
