@@ -26,8 +26,7 @@ public class EnemyActing : MonoBehaviour
         // Patrol back and forth between the start and end positions.
         if (MoveRight == true)
         {
-            var down = new Vector3(1, 0, 0);
-            transform.position += down * Time.deltaTime * speed;
+            transform.position += Vector3.right * Time.deltaTime * speed;
             if (_isFacingRight == false)
             {
                 Flip();
@@ -36,8 +35,7 @@ public class EnemyActing : MonoBehaviour
 
         if (MoveRight == false)
         {
-            var up = new Vector3(-1, 0, 0);
-            transform.position += up * Time.deltaTime * speed;
+            transform.position += Vector3.left * Time.deltaTime * speed;
             if (_isFacingRight == true)
             {
                 Flip();
