@@ -145,7 +145,7 @@ namespace UnityEngine
         }
 
         public Quaternion rotation => parent == null ? localRotation : parent.rotation * localRotation;
-        public Vector3 right => rotation * new Vector3(1, 0, 0);
+        public Vector3 right => rotation * Vector3.right;
         public void Rotate(float x, float y, float z) => localRotation *= Quaternion.Euler(x, y, z);
     }
 
